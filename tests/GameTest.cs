@@ -1,0 +1,75 @@
+using System;
+using System.IO;
+using System.Linq;
+using com.vector;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Boots the game through InitScript on the stand-in, with a fresh save folder, and drives it as
+/// the example host does.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	protected const float Frame = 1f / 60f;
+	protected static GameSingle gs { get { return Game.main as GameSingle; } }
+	protected static GamePanel gp { get { return UIManager.selfInstance.gamePanel; } }
+
+	protected GameTest()
+	{
+		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "ballcrash-test-" + Guid.NewGuid());
+		Player.Reset();
+		typeof(GameUser).GetProperty("Instance").SetValue(null, new GameUser());
+		VectorAds.adReady = false;
+	}
+
+	public void Dispose()
+	{
+		Player.Reset();
+		if (Directory.Exists(Application.persistentDataPath)) Directory.Delete(Application.persistentDataPath, true);
+	}
+
+	protected static void Boot()
+	{
+		new GameObject("InitScript").AddComponent<InitScript>();
+		Player.Step(Frame);
+	}
+
+	// Quits the app (its objects go, the save folder stays) and starts it again.
+	protected static void Restart()
+	{
+		Player.Reset();
+		typeof(GameUser).GetProperty("Instance").SetValue(null, new GameUser());
+		Boot();
+	}
+
+	protected static void Wait(float seconds)
+	{
+		for (int i = Mathf.RoundToInt(seconds / Frame); i > 0; i--) Player.Step(Frame);
+	}
+
+	protected static bool Shows(string button)
+	{
+		return GameObject.all.Any(g => g.activeInHierarchy && g.name == button && g.GetComponent<Button>() != null);
+	}
+
+	protected static void Click(string button)
+	{
+		GameObject.all.First(g => g.activeInHierarchy && g.name == button && g.GetComponent<Button>() != null).GetComponent<Button>().onClick.Invoke();
+		Player.Step(Frame);
+	}
+
+	protected static void Touch(float x, float y, bool held)
+	{
+		Input.mousePosition = new Vector3(x, y, 0f);
+		Input.mouseHeld = held;
+		Player.Step(Frame);
+	}
+
+	protected static BlockWidget[] Blocks() { return gs.blocksParent.GetComponentsInChildren<BlockWidget>(); }
+	protected static PropsWidget[] Props() { return gs.blocksParent.GetComponentsInChildren<PropsWidget>().Where(p => p.isActive).ToArray(); }
+	protected static DotWidget[] Flying() { return gs.dotsParent.GetComponentsInChildren<DotWidget>().Where(d => !d.isShooter && !d.isDead).ToArray(); }
+}
