@@ -25,10 +25,10 @@ public class SkinsPanel : BasePanel
 		for (int i = 0; i < DotSkins.DotSkinInfos.Count; i++) {
 			int index = i;
 			Button item = Instantiate (itemTemplate.gameObject, content).GetComponent<Button> ();
+			item.gameObject.SetActive (true);
 			item.name = "skin " + i;
 			item.GetComponentInChildren<Text> ().text = i == gu.curSkin ? "in use" : IsUnlocked (i) ? "100%" : Progress (i) + "%";
 			item.onClick.AddListener (() => OnPick (index));
-			item.gameObject.SetActive (true);
 		}
 	}
 
