@@ -69,6 +69,16 @@ public abstract class GameTest : IDisposable
 		Player.Step(Frame);
 	}
 
+	// What the stand-in logs (sounds, ad and native calls) while the action runs.
+	protected static string Log(Action action)
+	{
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try { action(); } finally { Console.SetOut(console); }
+		return log.ToString();
+	}
+
 	protected static BlockWidget[] Blocks() { return gs.blocksParent.GetComponentsInChildren<BlockWidget>(); }
 	protected static PropsWidget[] Props() { return gs.blocksParent.GetComponentsInChildren<PropsWidget>().Where(p => p.isActive).ToArray(); }
 	protected static DotWidget[] Flying() { return gs.dotsParent.GetComponentsInChildren<DotWidget>().Where(d => !d.isShooter && !d.isDead).ToArray(); }
