@@ -126,7 +126,7 @@ public static class Program
 			if (!string.IsNullOrEmpty (text)) Console.WriteLine ("  " + text);
 			if (sprite != null) Console.WriteLine ("  (" + sprite.name + ")");
 			// A row of plain labels, such as a record, prints on one line.
-			Text[] row = go.GetComponentsInChildren<Text> ().Where (l => l.gameObject != go).ToArray ();
+			Text[] row = go.GetComponentsInChildren<Text> ().Where (l => l.transform.parent == go.transform).ToArray ();
 			if (row.Length > 1 && row.Length == go.transform.childCount && row.All (l => l.transform.childCount == 0)) {
 				Console.WriteLine ("  " + string.Join ("  ", row.Select (l => l.text)));
 				continue;
