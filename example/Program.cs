@@ -19,8 +19,9 @@ public static class Program
 		string line;
 		while ((line = Console.ReadLine ()) != null && line.Trim () != "quit") {
 			if (Console.IsInputRedirected) Console.WriteLine ("> " + line);
+			string[] words = line.Trim ().Split (' ', 2);
 			try {
-				Run (line.Trim ().Split (' ', 2)[0], line.Trim ().Contains (' ') ? line.Trim ().Split (' ', 2)[1] : string.Empty);
+				Run (words [0], words.Length > 1 ? words [1] : string.Empty);
 			} catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) {
 				Console.WriteLine ("error: bad arguments: " + line);
 			}

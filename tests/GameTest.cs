@@ -21,8 +21,7 @@ public abstract class GameTest : IDisposable
 	protected GameTest()
 	{
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "ballcrash-test-" + Guid.NewGuid());
-		Player.Reset();
-		typeof(GameUser).GetProperty("Instance").SetValue(null, new GameUser());
+		Quit();
 		VectorAds.adReady = false;
 	}
 
@@ -38,11 +37,16 @@ public abstract class GameTest : IDisposable
 		Player.Step(Frame);
 	}
 
-	// Quits the app (its objects go, the save folder stays) and starts it again.
-	protected static void Restart()
+	// The app's objects and its user in memory go; the save folder stays.
+	static void Quit()
 	{
 		Player.Reset();
 		typeof(GameUser).GetProperty("Instance").SetValue(null, new GameUser());
+	}
+
+	protected static void Restart()
+	{
+		Quit();
 		Boot();
 	}
 
@@ -67,6 +71,21 @@ public abstract class GameTest : IDisposable
 		Input.mousePosition = new Vector3(x, y, 0f);
 		Input.mouseHeld = held;
 		Player.Step(Frame);
+	}
+
+	protected static void Tap(float x, float y)
+	{
+		Touch(x, y, true);
+		Touch(x, y, false);
+	}
+
+	// Starts a game and shoots its ball straight down; returns the ball in flight.
+	protected static DotWidget StartAndShoot()
+	{
+		Boot();
+		Click("touch to start");
+		Tap(540f, 1500f);
+		return Flying()[0];
 	}
 
 	// What the stand-in logs (sounds, ad and native calls) while the action runs.

@@ -5,15 +5,6 @@ using Xunit;
 
 public class HitTests : GameTest
 {
-	static DotWidget StartAndShoot()
-	{
-		Boot();
-		Click("touch to start");
-		Touch(540f, 1500f, true);
-		Touch(540f, 1500f, false);
-		return Flying()[0];
-	}
-
 	static PropsWidget NewProp(PropsWidget.PropsType type)
 	{
 		return gs.NewProps(gs.blocksParent, type, Vector2.zero);
@@ -84,8 +75,7 @@ public class HitTests : GameTest
 		Boot();
 		Click("touch to start");
 		gs.ForceAddDot(1, 1);
-		Touch(540f, 1500f, true);
-		Touch(540f, 1500f, false);
+		Tap(540f, 1500f);
 		Player.Send(Flying()[0].gameObject, "OnBecameInvisible");
 		WaitRoundEnd();
 		Assert.Single(gs.topWidget.dotsDownList);

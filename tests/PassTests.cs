@@ -10,8 +10,7 @@ public class PassTests : GameTest
 		Click("touch to start");
 		gp.AddScore(score);
 		while (gs.status == Game.PLAYSTATUS.RUN) {
-			Touch(540f, 1500f, true);
-			Touch(540f, 1500f, false);
+			Tap(540f, 1500f);
 			while (gs.status == Game.PLAYSTATUS.RUN && (gs.topWidget.isShot || gs.lockTouch)) Player.Step(Frame);
 		}
 	}

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -5,13 +6,9 @@ using Xunit;
 
 public class PauseTests : GameTest
 {
-	static void StartAndShoot()
+	static List<(float, float, long)> Board()
 	{
-		Boot();
-		Click("touch to start");
-		Touch(540f, 1500f, true);
-		Touch(540f, 1500f, false);
-		Wait(0.2f);
+		return Blocks().Select(b => (b.mColRow.x, b.mColRow.y, b.number)).OrderBy(b => b).ToList();
 	}
 
 	static bool Paused { get { return UIManager.selfInstance.pausePanel.gameObject.activeSelf; } }
@@ -20,6 +17,7 @@ public class PauseTests : GameTest
 	public void PauseSavesFreezesTimeAndContinuesOrRestarts()
 	{
 		StartAndShoot();
+		Wait(0.2f);
 		gp.AddScore(7);
 		Click("pause");
 		Wait(0.3f);
@@ -71,10 +69,10 @@ public class PauseTests : GameTest
 		gp.AddScore(30);
 		Wait(2f);
 		Click("pause");
-		var board = Blocks().Select(b => (b.mColRow, b.number)).OrderBy(b => b.ToString()).ToList();
+		var board = Board();
 		Restart();
 		Assert.True(UIManager.selfInstance.resumePanel.gameObject.activeSelf);
-		Assert.Equal(board, Blocks().Select(b => (b.mColRow, b.number)).OrderBy(b => b.ToString()).ToList());
+		Assert.Equal(board, Board());
 		Assert.Equal(3, gs.topWidget.dotsDownList.Count);
 		Assert.Equal("30", gp.labNow.text);
 		Assert.Equal("00:02", gp.labCostTim.text);

@@ -9,8 +9,7 @@ public class RoundTests : GameTest
 
 	static void PlayRound()
 	{
-		Touch(X, Y, true);
-		Touch(X, Y, false);
+		Tap(X, Y);
 		Wait(2.5f);
 	}
 
@@ -30,8 +29,7 @@ public class RoundTests : GameTest
 	public void TouchesBeforeTheStartDoNothing()
 	{
 		Boot();
-		Touch(X, Y, true);
-		Touch(X, Y, false);
+		Tap(X, Y);
 		Assert.False(gs.topWidget.isShot);
 		Assert.Empty(Flying());
 	}
@@ -55,8 +53,7 @@ public class RoundTests : GameTest
 		Wait(0.1f);
 		Assert.Equal(2, Flying().Length);
 		// Touches while the balls are out do nothing.
-		Touch(X, 1900f, true);
-		Touch(X, 1900f, false);
+		Tap(X, 1900f);
 		Assert.Equal(aim, gs.topWidget.angle);
 		// The first ball below the bottom goes back to the top while the second still flies.
 		while (gs.topWidget.dotsSecPrepareList.Count == 0) Player.Step(Frame);
@@ -71,8 +68,7 @@ public class RoundTests : GameTest
 		Click("touch to start");
 		Vector2 ball = gs.topWidget.dotsDownList[0].position;
 		Vector2 touch = Camera.main.ScreenToWorldPoint(new Vector3(900f, 1000f, 0f));
-		Touch(900f, 1000f, true);
-		Touch(900f, 1000f, false);
+		Tap(900f, 1000f);
 		Assert.Equal(utils.xAxleVTD(touch - ball), utils.xAxleVTD(Flying()[0].body.velocity), 1.0);
 	}
 
@@ -82,8 +78,7 @@ public class RoundTests : GameTest
 		Boot();
 		Click("touch to start");
 		var before = Blocks().ToDictionary(b => b, b => b.mColRow.y);
-		Touch(X, Y, true);
-		Touch(X, Y, false);
+		Tap(X, Y);
 		while (gs.topWidget.isShot) Player.Step(Frame);
 		Assert.All(before, p => Assert.Equal(p.Value + 1f, p.Key.mColRow.y));
 		Assert.Contains(Blocks(), b => b.mColRow.y == 0f);
@@ -98,8 +93,7 @@ public class RoundTests : GameTest
 	{
 		Boot();
 		Click("touch to start");
-		Touch(X, 1900f, true);
-		Touch(X, 1900f, false);
+		Tap(X, 1900f);
 		Wait(6.1f);
 		Click("fast");
 		Assert.Equal(5f, Time.timeScale);
