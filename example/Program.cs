@@ -48,7 +48,7 @@ public static class Program
 			Player.Step (Frame);
 			break;
 		case "hit":
-			DotWidget dot = gs.dotsParent.GetComponentsInChildren<DotWidget> ().FirstOrDefault (d => !d.isShooter && !d.isDead);
+			DotWidget dot = Flying (gs).FirstOrDefault ();
 			Vector2 cell = new Vector2 (F (a [0]), F (a [1]));
 			Component target = (Component)gs.blocksParent.GetComponentsInChildren<BlockWidget> ().FirstOrDefault (b => b.mColRow.x == cell.x && b.mColRow.y == cell.y)
 				?? gs.blocksParent.GetComponentsInChildren<PropsWidget> ().FirstOrDefault (p => p.isActive && p.mColRow.x == cell.x && p.mColRow.y == cell.y);
@@ -57,7 +57,7 @@ public static class Program
 			Player.Step (Frame);
 			break;
 		case "lose":
-			DotWidget flying = gs.dotsParent.GetComponentsInChildren<DotWidget> ().FirstOrDefault (d => !d.isShooter && !d.isDead);
+			DotWidget flying = Flying (gs).FirstOrDefault ();
 			if (flying == null) { Console.WriteLine ("error: no ball in flight"); return; }
 			Player.Send (flying.gameObject, "OnBecameInvisible");
 			Player.Step (Frame);
@@ -80,6 +80,11 @@ public static class Program
 	}
 
 	static float F(string s) { return float.Parse (s, CultureInfo.InvariantCulture); }
+
+	static IEnumerable<DotWidget> Flying(GameSingle gs)
+	{
+		return gs.dotsParent.GetComponentsInChildren<DotWidget> ().Where (d => !d.isShooter && !d.isDead);
+	}
 
 	static IEnumerable<Transform> Canvas()
 	{
@@ -106,7 +111,7 @@ public static class Program
 			}
 			Console.WriteLine ("  " + row + " | " + cells.TrimEnd ());
 		}
-		int flying = gs.dotsParent.GetComponentsInChildren<DotWidget> ().Count (d => !d.isShooter && !d.isDead);
+		int flying = Flying (gs).Count ();
 		Console.WriteLine ("balls: " + gs.topWidget.dotsDownList.Count + " ready, " + flying + " flying, " + gs.topWidget.dotsSecPrepareList.Count + " back"
 			+ (gs.topWidget.lineGo.activeSelf ? ", aim " + Mathf.RoundToInt (gs.topWidget.angle) + " deg" : string.Empty));
 	}

@@ -14,8 +14,11 @@ public static class AudioSystem
 
 	public static void PlayOneShotEffect(string name)
 	{
+		if (!isSoundOn) {
+			return;
+		}
 		AudioClip clip = Resources.Load<AudioClip> ("sound/" + name);
-		if (!isSoundOn || clip == null) {
+		if (clip == null) {
 			return;
 		}
 		if (source == null) {

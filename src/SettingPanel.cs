@@ -11,6 +11,11 @@ public class SettingPanel : BasePanel
 	protected new void OnEnable()
 	{
 		base.OnEnable ();
+		ShowSound ();
+	}
+
+	void ShowSound()
+	{
 		labSound.text = AudioSystem.isSoundOn ? "sound: on" : "sound: off";
 	}
 
@@ -18,6 +23,6 @@ public class SettingPanel : BasePanel
 	{
 		AudioSystem.isSoundOn = !AudioSystem.isSoundOn;
 		AudioSystem.PlayOneShotEffect (Res.SFX_BTN);
-		labSound.text = AudioSystem.isSoundOn ? "sound: on" : "sound: off";
+		ShowSound ();
 	}
 }
