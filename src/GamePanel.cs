@@ -654,19 +654,19 @@ public class GamePanel : BasePanel
 			if (isStartVideo)
 			{
 				Game.main.ForceAddDot(UIManager.selfInstance.VAinstance.adData.startVideoBalls, 1);
-				isStartVideo = false;
 				isRunStartVideo = true;
 			}
 			else if (isGameVideo)
 			{
 				countGameVideo = 0;
 				Game.main.ForceAddDot(UIManager.selfInstance.VAinstance.adData.gameVideoBalls, 1);
-				isGameVideo = false;
 				gameVideoTimes++;
 				UIManager.selfInstance.VAinstance.SwitchBanner(true);
 			}
 			Game.main.SaveGame();
 		}
+		isStartVideo = false;
+		isGameVideo = false;
 		UIManager.selfInstance.VAinstance.mCallBack -= OnAdsCallback;
 	}
 

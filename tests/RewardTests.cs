@@ -85,6 +85,24 @@ public class RewardTests : GameTest
 	}
 
 	[Fact]
+	public void AFailedStartVideoComesBackAndLeavesTheGameVideoItsOwnReward()
+	{
+		Boot();
+		VectorAds.adReady = true;
+		Click("daily");
+		Click("start video");
+		UIManager.selfInstance.VAinstance.mCallBack(1, "false");
+		Wait(1.1f);
+		Assert.True(Shows("start video"));
+		Click("touch to start");
+		Wait(60.1f);
+		Click("game video");
+		UIManager.selfInstance.VAinstance.mCallBack(1, "true");
+		Assert.Equal(1, gp.gameVideoTimes);
+		Assert.Equal(Game.PLAYSTATUS.RUN, gs.status);
+	}
+
+	[Fact]
 	public void OtherGameOpensItsAndroidIdAndStaysGoneOnceSaved()
 	{
 		Boot();
