@@ -16,8 +16,8 @@ public class Game : MonoBehaviour
 	internal Vector2 gameSize;
 	public TouchBase touchBase;
 
-	static readonly string[] blockPrefabs = { Res.GAME_BLOCK_SQUARE, Res.GAME_BLOCK_CIRCLE, Res.GAME_BLOCK_TRIANGLE, Res.GAME_BLOCK_PENTAGON };
-	static readonly string[] psPrefabs = { Res.GAME_PS_SQUARE, Res.GAME_PS_CIRCLE, Res.GAME_PS_TRIANGLE, Res.GAME_PS_PENTAGON, Res.GAME_PS_PROPS };
+	internal static readonly string[] blockPrefabs = { Res.GAME_BLOCK_SQUARE, Res.GAME_BLOCK_CIRCLE, Res.GAME_BLOCK_TRIANGLE, Res.GAME_BLOCK_PENTAGON };
+	internal static readonly string[] psPrefabs = { Res.GAME_PS_SQUARE, Res.GAME_PS_CIRCLE, Res.GAME_PS_TRIANGLE, Res.GAME_PS_PENTAGON, Res.GAME_PS_PROPS };
 
 	protected void Awake()
 	{

@@ -157,7 +157,7 @@ namespace NORVIZA.BallCrash
 			dot.body.gravityScale = 0.3f;
 			dotGo.AddComponent<Collider2D> ();
 
-			foreach (string path in new string[] { Res.GAME_BLOCK_SQUARE, Res.GAME_BLOCK_CIRCLE, Res.GAME_BLOCK_TRIANGLE, Res.GAME_BLOCK_PENTAGON }) {
+			foreach (string path in Game.blockPrefabs) {
 				GameObject blockGo = Prefab (path);
 				BlockWidget block = blockGo.AddComponent<BlockWidget> ();
 				block.sprite = blockGo.AddComponent<SpriteRenderer> ();
@@ -172,7 +172,7 @@ namespace NORVIZA.BallCrash
 
 			Prefab (Res.GAME_TEXT).AddComponent<TextMeshPro> ();
 
-			foreach (string path in new string[] { Res.GAME_PS_SQUARE, Res.GAME_PS_CIRCLE, Res.GAME_PS_TRIANGLE, Res.GAME_PS_PENTAGON, Res.GAME_PS_PROPS }) {
+			foreach (string path in Game.psPrefabs) {
 				GameObject psGo = Prefab (path);
 				psGo.AddComponent<PSWidget> ();
 				psGo.AddComponent<SpriteRenderer> ();
