@@ -89,7 +89,7 @@ public class Game : MonoBehaviour
 	/// <summary>
 	/// New flying dots at the source dot; with needSameLevel they take its double size.
 	/// </summary>
-	public virtual List<DotWidget> ExtarDot(DotWidget sourceDot, int number = 1, bool needSameLevel = false)
+	public virtual List<DotWidget> ExtraDot(DotWidget sourceDot, int number = 1, bool needSameLevel = false)
 	{
 		List<DotWidget> dots = new List<DotWidget> ();
 		for (int i = 0; i < number; i++) {

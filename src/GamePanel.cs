@@ -633,12 +633,12 @@ public class GamePanel : BasePanel
 
 	public void OnAdsCallback(int type, string msg)
 	{
-		bool isSeccess = false;
+		bool isSuccess = false;
 		// A click counts as success, as does a shown ad reporting "true"; anything else still
 		// resumes the game but grants nothing.
 		if ((type == CALLBACK_SHOW_AD && msg == "true") || type == CALLBACK_CLICK_AD)
 		{
-			isSeccess = true;
+			isSuccess = true;
 		}
 		if (isGameVideo)
 		{
@@ -649,7 +649,7 @@ public class GamePanel : BasePanel
 			// panel.
 			androidNoPauseThisTime = true;
 		}
-		if (isSeccess)
+		if (isSuccess)
 		{
 			if (isStartVideo)
 			{

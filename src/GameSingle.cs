@@ -71,16 +71,16 @@ public class GameSingle : Game
 
 	public void UpdateSkin()
 	{
-		List<DotSkinInfo> tmpList = DotSkins.DotSkinInfos;
-		acceptTrail = tmpList[GameUser.Instance.curSkin].acceptTrail;
-		trailColor = tmpList[GameUser.Instance.curSkin].trailColor;
-		trailStartWidth = tmpList[GameUser.Instance.curSkin].trailWidth;
+		List<DotSkinInfo> skinInfos = DotSkins.DotSkinInfos;
+		acceptTrail = skinInfos[GameUser.Instance.curSkin].acceptTrail;
+		trailColor = skinInfos[GameUser.Instance.curSkin].trailColor;
+		trailStartWidth = skinInfos[GameUser.Instance.curSkin].trailWidth;
 		// Trail width scales with screen aspect and canvas width; 0.2 on 1080x1920 with a 720
 		// canvas gives 0.18.
 		trailStartWidth *= Screen.width * 1.6f * (720 / UIManager.selfInstance.canvasSize.x) / Screen.height;
 
-		dotStatus0 = Resources.Load<Sprite>(string.Format("tex/{0}-1",tmpList[GameUser.Instance.curSkin].skinCode));
-		dotStatus1 = Resources.Load<Sprite>(string.Format("tex/{0}-2",tmpList[GameUser.Instance.curSkin].skinCode));
+		dotStatus0 = Resources.Load<Sprite>(string.Format("tex/{0}-1",skinInfos[GameUser.Instance.curSkin].skinCode));
+		dotStatus1 = Resources.Load<Sprite>(string.Format("tex/{0}-2",skinInfos[GameUser.Instance.curSkin].skinCode));
 
 		dotMat.SetTexture ("_SelfTex",dotStatus0.texture);
 
@@ -299,7 +299,7 @@ public class GameSingle : Game
 	void NewRowBlocks(int offsetNum=2,int toNum=0)
 	{
 		rollNumber += 1;
-		int liveInvertedTim = 0;
+		int liveDoubleTim = 0;
 		int liveExtraTim = 0;
 		long dieByNumber = 0;
 		// Row strength grows with rolls and earned balls, clamped to 1..ceil(rows*0.5*60), which
@@ -353,14 +353,14 @@ public class GameSingle : Game
 				//这样代表出现奖励的倍数很高 | 享受时间 == liveBallsList.Count
 				if (UnityEngine.Random.Range (0, 2 + ((rollNumber / maxRowBall) - liveProps.Count + 1f - controlBalls <= 1f ? 1 : (-1))) == 0) {
 					// This row stops taking props once it holds at least one of each kind.
-					if (liveInvertedTim <= 0 || liveExtraTim <= 0) {
+					if (liveDoubleTim <= 0 || liveExtraTim <= 0) {
 						PropsWidget widget = null;
 						if (UnityEngine.Random.Range (0, 2) == 1) {
 							widget = NewProps (blocksParent, PropsWidget.PropsType.EXTRA_DOT, bornPos);
 							liveExtraTim += 1;
 						} else {
 							widget = NewProps (blocksParent, PropsWidget.PropsType.DOUBLE, bornPos);
-							liveInvertedTim += 1;
+							liveDoubleTim += 1;
 						}
 						widget.isHalfRow = isHalfRow;
 						widget.GotoTarget (new Vector2 ((float)i, (float)toNum), toTarget);
@@ -460,17 +460,17 @@ public class GameSingle : Game
 	/// <summary>
 	/// 产生额外的小球
 	/// </summary>
-	public override List<DotWidget> ExtarDot(DotWidget sourceDot, int number=1, bool needSameLevel=false)
+	public override List<DotWidget> ExtraDot(DotWidget sourceDot, int number=1, bool needSameLevel=false)
 	{
-		List<DotWidget> extarDot = base.ExtarDot (sourceDot, number, needSameLevel);
-		for (int i = 0; i < extarDot.Count; i++) {
+		List<DotWidget> extraDots = base.ExtraDot (sourceDot, number, needSameLevel);
+		for (int i = 0; i < extraDots.Count; i++) {
 			// Extra balls leave upward at a random angle with half the normal force.
-			extarDot [i].Force (new Vector2 (UnityEngine.Random.Range(-1f,1f), 1f).normalized * force * 0.5f, false);
+			extraDots [i].Force (new Vector2 (UnityEngine.Random.Range(-1f,1f), 1f).normalized * force * 0.5f, false);
 		}
 		controlBalls += number;
 		// growBalls rises by one per call whatever number is.
 		growBalls += 1;
-		return extarDot;
+		return extraDots;
 	}
 
 	public override void MissDot()

@@ -66,7 +66,7 @@ public class GameUser
 		}
 	}
 
-	public void SaveLastGameData(bool isNewGame, bool firstExtralBalls, int gameExtraBallsTimes, float costTim, long rollNumber, bool isAddRow, List<DataDots> dotList, List<DataBlocks> blocksList, List<DataProps> propsList)
+	public void SaveLastGameData(bool isNewGame, bool firstExtraBalls, int gameExtraBallsTimes, float costTim, long rollNumber, bool isAddRow, List<DataDots> dotList, List<DataBlocks> blocksList, List<DataProps> propsList)
 	{
 		// Nothing is stored while Game.main is null.
 		if (Game.main != null) {
@@ -81,7 +81,7 @@ public class GameUser
 			dataDotsList = dotList;
 			dataBlocksList = blocksList;
 			dataPropsList = propsList;
-			lastFirstExtraBalls = firstExtralBalls;
+			lastFirstExtraBalls = firstExtraBalls;
 			lastGameExtraBallsTimes = gameExtraBallsTimes;
 			Save ();
 		}

@@ -42,7 +42,7 @@ public class PropsWidget : MonoBehaviour
 		Vector2 pos = transform.localPosition + transform.parent.localPosition;
 		if (mType == PropsType.EXTRA_DOT) {
 			AudioSystem.PlayOneShotEffect (Res.SFX_EXTRABALL);
-			Game.main.ExtarDot (dot);
+			Game.main.ExtraDot (dot);
 			Game.main.ShowText (pos, "+1", Color.white);
 		} else {
 			AudioSystem.PlayOneShotEffect (Res.SFX_DOUBLESIZE);
