@@ -158,10 +158,9 @@ public class GameSingle : Game
 
 			// controlBalls / 10 is integer division, so 25 balls start at cLine 2. Dots are laid
 			// ten per row, 40 units apart, one row lower after each ten.
-			int cLine = Mathf.CeilToInt ((float)(controlBalls / 10));
-			int cIndex = 0;
+			int cLine = Mathf.CeilToInt (controlBalls / 10);
 			int xIndex = 0;
-			for (; cIndex < useInfo.dataDotsList.Count; cIndex++) {
+			for (int cIndex = 0; cIndex < useInfo.dataDotsList.Count; cIndex++) {
 				DataDots one = useInfo.dataDotsList [cIndex];
 				DotWidget dot = NewDot (dotsParent, new Vector2 ((-6 + xIndex) * 16f * 2.5f,32f*(cLine+1)) + topWidget.mPos, true);
 				if (one.isDouble) {
@@ -335,7 +334,7 @@ public class GameSingle : Game
 			if ( UnityEngine.Random.Range (0, maxRowNumber) == 1 || (canReach <= 0 && (directLeftToRight ? (i == blockRowCol.x - 2f) : (i == 1)))) {
 				BlockWidget widget = NewBlock (blocksParent, (BlockWidget.BlockType)UnityEngine.Random.Range (0, 4), bornPos);
 				widget.isHalfRow = isHalfRow;
-				widget.GotoTarget (new Vector2 ((float)i, (float)toNum), toTarget);
+				widget.GotoTarget (new Vector2 (i, toNum), toTarget);
 				if (dieByNumber >= 2 || UnityEngine.Random.Range (0, 2) == 1) {
 					//block
 					long beginNumber = number/2;
@@ -363,7 +362,7 @@ public class GameSingle : Game
 							liveDoubleTim += 1;
 						}
 						widget.isHalfRow = isHalfRow;
-						widget.GotoTarget (new Vector2 ((float)i, (float)toNum), toTarget);
+						widget.GotoTarget (new Vector2 (i, toNum), toTarget);
 						liveProps.Add (widget);
 					}
 				}
@@ -441,12 +440,10 @@ public class GameSingle : Game
 		// ten per row.
 		growBalls += Mathf.RoundToInt (number / 3f);
 		int rowCount = number > 10 ? 10 : number;
-		int cLine = Mathf.CeilToInt ((float)(number / 6));
-		int cIndex = 0;
+		int cLine = Mathf.CeilToInt (number / 6);
 		int xIndex = 0;
-		for (; cIndex < number; cIndex++) {
-			DotWidget dot = null;
-			dot = NewDot (dotsParent, new Vector2 ((-rowCount / 2f +xIndex) * 16f * 2.1f,32f* (cLine+7)) + topWidget.mPos, true);
+		for (int cIndex = 0; cIndex < number; cIndex++) {
+			DotWidget dot = NewDot (dotsParent, new Vector2 ((-rowCount / 2f +xIndex) * 16f * 2.1f,32f* (cLine+7)) + topWidget.mPos, true);
 			topWidget.InsertPrepareDots (dot);
 
 			xIndex++;
@@ -503,8 +500,8 @@ public class GameSingle : Game
 			animOffset.y = pos.y + 2f / (Mathf.Abs (pos.x) + 0.01f);
 			return new Vector2 (pos.x, pos.y) - animOffset;
 		} else {
-			Vector2 bottomPos = (Vector2)topWidget.dotsDownList [topWidget.dotsDownList.Count - 1].position;
-			return new Vector2 (pos.x, pos.y) - (Vector2)bottomPos;
+			Vector2 bottomPos = topWidget.dotsDownList [topWidget.dotsDownList.Count - 1].position;
+			return new Vector2 (pos.x, pos.y) - bottomPos;
 		}
 	}
 
@@ -576,7 +573,6 @@ public class GameSingle : Game
 	{
 		if (status == PLAYSTATUS.RUN) {
 			float dTim = Time.deltaTime;
-			float unsacleTim = Time.unscaledDeltaTime;
 			waitNextSound -= dTim;
 			gameTim += dTim;
 			// The round ends once every ball is back in the prepare list. Touch stays locked until
