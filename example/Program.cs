@@ -34,12 +34,12 @@ public static class Program
 		GameSingle gs = Game.main as GameSingle;
 		switch (cmd) {
 		case "down": case "move": case "up":
-			Input.mousePosition = new Vector3 (F (a [0]), F (a [1]), 0f);
+			Input.mousePosition = new Vector3 (ParseFloat (a [0]), ParseFloat (a [1]), 0f);
 			Input.mouseHeld = cmd != "up";
 			Player.Step (Frame);
 			break;
 		case "wait":
-			for (int i = Mathf.RoundToInt (F (a [0]) / Frame); i > 0; i--) Player.Step (Frame);
+			for (int i = Mathf.RoundToInt (ParseFloat (a [0]) / Frame); i > 0; i--) Player.Step (Frame);
 			break;
 		case "click":
 			Button button = Canvas ().SelectMany (p => p.GetComponentsInChildren<Button> ()).FirstOrDefault (b => b.name == arg);
@@ -49,7 +49,7 @@ public static class Program
 			break;
 		case "hit":
 			DotWidget dot = Flying (gs).FirstOrDefault ();
-			Vector2 cell = new Vector2 (F (a [0]), F (a [1]));
+			Vector2 cell = new Vector2 (ParseFloat (a [0]), ParseFloat (a [1]));
 			Component target = (Component)gs.blocksParent.GetComponentsInChildren<BlockWidget> ().FirstOrDefault (b => b.mColRow.x == cell.x && b.mColRow.y == cell.y)
 				?? gs.blocksParent.GetComponentsInChildren<PropsWidget> ().FirstOrDefault (p => p.isActive && p.mColRow.x == cell.x && p.mColRow.y == cell.y);
 			if (dot == null || target == null) { Console.WriteLine (dot == null ? "error: no ball in flight" : "error: nothing at " + arg); return; }
@@ -79,7 +79,7 @@ public static class Program
 		}
 	}
 
-	static float F(string s) { return float.Parse (s, CultureInfo.InvariantCulture); }
+	static float ParseFloat(string s) { return float.Parse (s, CultureInfo.InvariantCulture); }
 
 	static IEnumerable<DotWidget> Flying(GameSingle gs)
 	{

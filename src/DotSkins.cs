@@ -29,8 +29,8 @@ public static class DotSkins
 					DotSkinInfo info = new DotSkinInfo ();
 					info.skinCode = int.Parse (p [0]);
 					info.acceptTrail = bool.Parse (p [1]);
-					info.trailColor = new Color (F (p [2]), F (p [3]), F (p [4]));
-					info.trailWidth = F (p [5]);
+					info.trailColor = new Color (ParseFloat (p [2]), ParseFloat (p [3]), ParseFloat (p [4]));
+					info.trailWidth = ParseFloat (p [5]);
 					infos.Add (info);
 				}
 			}
@@ -38,7 +38,7 @@ public static class DotSkins
 		}
 	}
 
-	static float F(string s)
+	static float ParseFloat(string s)
 	{
 		return float.Parse (s, CultureInfo.InvariantCulture);
 	}
